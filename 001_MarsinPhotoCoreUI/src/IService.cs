@@ -1,0 +1,13 @@
+using System;
+
+namespace Mars.inPhoto.Core
+{
+	public interface IService
+	{
+	}
+
+	public class ServiceMetaAttribute : Attribute
+	{
+		public bool RegisterSelf { get; set; }
+	}
+}

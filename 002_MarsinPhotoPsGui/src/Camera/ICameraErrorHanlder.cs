@@ -1,0 +1,21 @@
+using System;
+
+namespace Mars.inPhoto.Ps.Camera
+{
+	public interface ICameraErrorHanlder
+	{
+		bool NeedsReconnect { get; }
+		string Message { get; }
+		void HandleError(CameraError error, Func<bool> isManualExpositionSupported);
+	}
+
+	public enum CameraError
+	{
+		FatalError,
+		IncorrectMode,
+		NoFreeDiskSpace,
+		OldPSModule,
+		BatteryLevelIsLow,
+		Unknown
+	}
+}
