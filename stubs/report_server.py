@@ -1,4 +1,4 @@
-# Stand-in for the error-report server: prints each report posted to 127.0.0.1:PORT (8765 by default).
+# Stand-in for the error-report server: prints each report posted to it.
 import http.server, sys
 
 class Handler(http.server.BaseHTTPRequestHandler):

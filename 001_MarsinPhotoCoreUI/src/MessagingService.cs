@@ -17,7 +17,7 @@ namespace Mars.inPhoto.Core.Services
 
 		public bool NumberInputDialog(string title, string prompt, int min, int max, ref int value)
 		{
-			// Cancel gives an empty text, which is no number.
+			// Cancel gives "", no number.
 			int number;
 			if (!int.TryParse(Interaction.InputBox(prompt, title, value.ToString()), out number) || number < min || number > max)
 				return false;

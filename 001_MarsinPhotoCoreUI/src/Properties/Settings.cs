@@ -18,9 +18,6 @@ namespace Mars.inPhoto.Core.Properties
 			set { this["CameraSettingsVisible"] = value; }
 		}
 
-		/// <summary>
-		/// Empty for My Pictures.
-		/// </summary>
 		[UserScopedSetting, DefaultSettingValue("")]
 		public string CaptureFolder
 		{
@@ -28,7 +25,8 @@ namespace Mars.inPhoto.Core.Properties
 			set { this["CaptureFolder"] = value; }
 		}
 
-		[UserScopedSetting, DefaultSettingValue("http://127.0.0.1:8765/")]
+		// Not saved: Mono would save it empty.
+		[ApplicationScopedSetting, DefaultSettingValue("http://127.0.0.1:8765/")]
 		public string ReportUrl
 		{
 			get { return (string)this["ReportUrl"]; }
