@@ -252,11 +252,13 @@ namespace Mars.inPhoto.Tests
 			Capture("IncorrectMode");
 			Assert.Equal(new[] { NoFreeDiskSpace, Camera_IncorrectCameraModeExt }, shown);
 
+			FatalErrorDialog dialog = null;
 			var timer = new Timer { Interval = 50, Enabled = true };
-			timer.Tick += (s, e) => Application.OpenForms.OfType<FatalErrorDialog>().ToList().ForEach(d => Click(d, "btnReconnect"));
+			timer.Tick += (s, e) => Application.OpenForms.OfType<FatalErrorDialog>().ToList().ForEach(d => Click(dialog = d, "btnReconnect"));
 			Capture("FatalError");
 			timer.Dispose();
 			Assert.Equal("Camera 1", controller.CurrentCameraID);
+			Assert.True(dialog.IsDisposed);
 		}
 
 		[Fact]

@@ -75,13 +75,14 @@ namespace Mars.inPhoto.Ps.Gui
 
 		public void ShowFatalErrorDialog()
 		{
-			var dlg = createFatalErrorDialog();
+			using (var dlg = createFatalErrorDialog())
+			{
+				var dialogResult = dlg.ShowDialog();
 
-            var dialogResult = dlg.ShowDialog();
-
-			// Only the Reconnect button sets Retry; Send Report and Close both leave reconnect
-			// off.
-			NeedsReconnect = dialogResult == System.Windows.Forms.DialogResult.Retry;
+				// Only the Reconnect button sets Retry; Send Report and Close both leave reconnect
+				// off.
+				NeedsReconnect = dialogResult == System.Windows.Forms.DialogResult.Retry;
+			}
 		}
 	}
 }

@@ -34,7 +34,7 @@ namespace Mars.inPhoto.Ps.Gui
 				.SingleInstance();
 			builder.RegisterType<MainFormPresenter>().AsSelf().As<IInPhotoCommandsHandler>().PropertiesAutowired().SingleInstance();
 			builder.Register(c => new ControlScheduler((Control)c.Resolve<IMainForm>())).As<IScheduler>().SingleInstance();
-			builder.RegisterType<FatalErrorDialog>();
+			builder.RegisterType<FatalErrorDialog>().ExternallyOwned();
 			builder.RegisterType<CameraSettingsForm>().As<ICameraSettingsForm>();
 			builder.RegisterType<ZoomControl>();
 			return builder;
