@@ -264,7 +264,7 @@ namespace Mars.inPhoto.Tests
 		[Fact]
 		public void ErrorHandlerBranches()
 		{
-			var handler = new CameraErrorHanlder(this, null, null);
+			var handler = new CameraErrorHandler(this, null, null);
 			retry = true;
 			handler.HandleError(CameraError.NoFreeDiskSpace, null);
 			Assert.True(handler.NeedsReconnect && handler.Message == Status_NoFreeDiskSpace);

@@ -12,12 +12,12 @@ namespace Mars.inPhoto.Ps.Camera
 {
 	class PsCamera : ICamera, IService
 	{
-		readonly ICameraErrorHanlder errorHandler;
+		readonly ICameraErrorHandler errorHandler;
 		readonly IInfoBarControls infoBar;
 		readonly IScheduler uiScheduler;
 		Device device;
 
-		public PsCamera(ICameraErrorHanlder errorHandler, IInfoBarControls infoBar, IScheduler uiScheduler)
+		public PsCamera(ICameraErrorHandler errorHandler, IInfoBarControls infoBar, IScheduler uiScheduler)
 		{
 			this.errorHandler = errorHandler;
 			this.infoBar = infoBar;

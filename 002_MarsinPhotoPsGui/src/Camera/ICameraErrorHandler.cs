@@ -2,7 +2,7 @@ using System;
 
 namespace Mars.inPhoto.Ps.Camera
 {
-	public interface ICameraErrorHanlder
+	public interface ICameraErrorHandler
 	{
 		bool NeedsReconnect { get; }
 		string Message { get; }

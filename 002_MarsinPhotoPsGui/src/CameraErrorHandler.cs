@@ -10,7 +10,7 @@ using Mars.inPhoto.Ps.Gui.Properties;
 
 namespace Mars.inPhoto.Ps.Gui
 {
-	public class CameraErrorHanlder : ICameraErrorHanlder, IService
+	public class CameraErrorHandler : ICameraErrorHandler, IService
 	{
 		readonly IMessagingService messaging;
 		readonly IScheduler uiScheduler;
@@ -19,7 +19,7 @@ namespace Mars.inPhoto.Ps.Gui
 		public bool NeedsReconnect { get; private set; }
 		public string Message { get; private set; }
 
-		public CameraErrorHanlder(IMessagingService messaging, IScheduler uiScheduler, Func<FatalErrorDialog> createFatalErrorDialog)
+		public CameraErrorHandler(IMessagingService messaging, IScheduler uiScheduler, Func<FatalErrorDialog> createFatalErrorDialog)
 		{
 			this.messaging = messaging;
 			this.uiScheduler = uiScheduler;
