@@ -118,8 +118,8 @@ namespace Mars.inPhoto.Ps.Gui
 		{
 		    // With one camera or none, switching would only reconnect the same camera, so the
 		    // items are disabled.
-		    var avaliable = ApplicationController.CameraList.Get().Count > 1;
-			miPrevCamera.Enabled = miNextCamera.Enabled = miNextCameraAuto.Enabled = avaliable;
+		    var available = ApplicationController.CameraList.Get().Count > 1;
+			miPrevCamera.Enabled = miNextCamera.Enabled = miNextCameraAuto.Enabled = available;
 		}
 
 		void PrevCamera()
@@ -134,17 +134,17 @@ namespace Mars.inPhoto.Ps.Gui
 
 		void SwitchCamera(int step)
 		{
-			var avaliableCameras = ApplicationController.CameraList.Get();
+			var availableCameras = ApplicationController.CameraList.Get();
 
-			var currentCamera = avaliableCameras.FirstOrDefault(ci => ci.ID == ApplicationController.CurrentCameraID);
+			var currentCamera = availableCameras.FirstOrDefault(ci => ci.ID == ApplicationController.CurrentCameraID);
 
 			// If the current ID is not in the list, the index is -1, so Next goes to index 0 and
 			// Prev to the second-to-last camera.
-			var currentIndex = avaliableCameras.IndexOf(currentCamera);
+			var currentIndex = availableCameras.IndexOf(currentCamera);
 			// Adding Count keeps the value non-negative before the modulo; e.g. index 0, step -1,
 			// count 3 gives (0-1+3)%3 = 2.
-			var newIndex = (currentIndex + step + avaliableCameras.Count)%avaliableCameras.Count;
-			var newCamera = avaliableCameras[newIndex];
+			var newIndex = (currentIndex + step + availableCameras.Count)%availableCameras.Count;
+			var newCamera = availableCameras[newIndex];
 
 			DisconnectThenExecute(() => ApplicationController.ConnectCamera(newCamera));
 		}
