@@ -84,11 +84,11 @@ namespace Mars.inPhoto.Ps.Gui
 			menuCamera.Items.Add(
 				miPrevCamera = new MenuItemAdapter(Resources.PreviousCamera, null,
 					(s, e) => PrevCamera())
-								{ShortcutKeys = (Keys.LButton | Keys.Space | Keys.Control)});
+								{ShortcutKeys = Keys.Control | Keys.PageUp});
 			menuCamera.Items.Add(
 				miNextCamera = new MenuItemAdapter(Resources.NextCamera, null,
 					(s, e) => NextCamera())
-								{ShortcutKeys = (Keys.RButton | Keys.Space | Keys.Control)});
+								{ShortcutKeys = Keys.Control | Keys.PageDown});
 			menuCamera.Items.Add(
 				miNextCameraAuto = new MenuItemAdapter(Resources.NextCameraAuto, null, (s, e) => ToggleNextCameraAuto()));
 
